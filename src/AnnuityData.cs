@@ -26,7 +26,7 @@ namespace AnnuityCalc
             decimal ResidueSumm = Summ;
             double Rate2 = Rate / 12 / 100;
             double Rate2Pow = Math.Pow(1 + Rate2, PeriodsCount);
-            double Coefficient = Rate2 * Rate2Pow / (Rate2Pow - 1);
+            double Coefficient = PeriodsCount == 0 ? 0 : Rate2 == 0 ? 1.0 / PeriodsCount : Rate2 * Rate2Pow / (Rate2Pow - 1);
             decimal AnnuityPayment = Math.Round(Summ * Convert.ToDecimal(Coefficient), 2);
             decimal ValuePercent = 0;
             decimal ValueDolg = 0;

@@ -39,6 +39,24 @@ namespace AnnuityCalc
         }
 
         [Fact]
+        public void ZeroRateOrZeroMonthsStillCalculate()
+        {
+            var data = Bound(120000, 12, "0", new List<string>());
+            data.ReCalc();
+            Assert.All(data.AnnuityParts, p => Assert.Equal((10000m, 0m, 10000m), (p.AP, p.Percent, p.Dolg)));
+            Assert.Equal(120000m, data.FullSumm);
+            Assert.Equal(0m, data.PercentPercent);
+
+            foreach (var rate in new[] { "0", "16" })
+            {
+                data = Bound(120000, 0, rate, new List<string>());
+                data.ReCalc();
+                Assert.Empty(data.AnnuityParts);
+                Assert.Equal(0m, data.FullSumm);
+            }
+        }
+
+        [Fact]
         public void RateTakesPointOrCommaInAnyCulture()
         {
             var saved = CultureInfo.CurrentCulture;
