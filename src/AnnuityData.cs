@@ -34,7 +34,7 @@ namespace AnnuityCalc
             _parts = new List<AnnuityPart>(PeriodsCount);
             for (int i = 0; i < PeriodsCount; i++)
             {
-                ValuePercent = Math.Round(Convert.ToDecimal(Convert.ToDouble(ResidueSumm) / 100 * Rate / 365 * 30), 2);
+                ValuePercent = Math.Round(Convert.ToDecimal(Convert.ToDouble(ResidueSumm) / 100 * Rate / DaysPerYear * DaysPerMonth), 2);
                 ValueDolg = AnnuityPayment - ValuePercent;
                 ResidueSumm = ResidueSumm - ValueDolg;
                 _parts.Add(new AnnuityPart()
