@@ -24,9 +24,9 @@ namespace AnnuityCalc
             string RateTmp = RateString.Replace('.', ',').Replace(",", CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
             double Rate = Convert.ToDouble(RateTmp);
             decimal ResidueSumm = Summ;
-            double Rate2 = Rate / 12 / 100;
-            double Rate2Pow = Math.Pow(1 + Rate2, PeriodsCount);
-            double Coefficient = PeriodsCount == 0 ? 0 : Rate2 == 0 ? 1.0 / PeriodsCount : Rate2 * Rate2Pow / (Rate2Pow - 1);
+            double MonthlyRate = Rate / 12 / 100;
+            double MonthlyRatePow = Math.Pow(1 + MonthlyRate, PeriodsCount);
+            double Coefficient = PeriodsCount == 0 ? 0 : MonthlyRate == 0 ? 1.0 / PeriodsCount : MonthlyRate * MonthlyRatePow / (MonthlyRatePow - 1);
             decimal AnnuityPayment = Math.Round(Summ * Convert.ToDecimal(Coefficient), 2);
             decimal ValuePercent = 0;
             decimal ValueDolg = 0;
