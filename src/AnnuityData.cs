@@ -39,10 +39,10 @@ namespace AnnuityCalc
                 ResidueSumm = ResidueSumm - ValueDolg;
                 _parts.Add(new AnnuityPart()
                 {
-                    Number = (i + 1),
-                    AP = (AnnuityPayment),
-                    Percent = (ValuePercent),
-                    Dolg = (ValueDolg)
+                    Number = i + 1,
+                    AP = AnnuityPayment,
+                    Percent = ValuePercent,
+                    Dolg = ValueDolg
                 });
 
             }
@@ -63,9 +63,7 @@ namespace AnnuityCalc
         {
             get
             {
-                decimal Res = 0;
-                Res = _parts.Sum(c => c.AP);
-                return Math.Round(Res, 2);
+                return Math.Round(_parts.Sum(c => c.AP), 2);
             }
         }
 
